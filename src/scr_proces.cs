@@ -32,6 +32,8 @@ public class scPg : MonoBehaviour
     {
 
         MyketIAB.init("YOUR_MYKET_PUBLIC_KEY");
+        MyketIAB.purchaseSucceeded += SuccessPayment;
+        MyketIAB.purchaseFailed += FiledPayment;
 
     }
 
