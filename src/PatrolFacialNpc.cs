@@ -14,7 +14,7 @@ public class PatrolFacialNpc : MonoBehaviour
     Animator Anim;
     public int m_CurrentWaypointIndex;
     /// <summary>
-    /// 4 means the index-4 pause is still due; 0 means it is underway.
+    /// 4 means the index-4 pause is still due; 0 means it is underway or done for this lap.
     /// </summary>
     int endWait;
     public bool isMove;
@@ -55,6 +55,7 @@ public class PatrolFacialNpc : MonoBehaviour
             if (m_CurrentWaypointIndex == wayPoints.Count - 1)
             {
                 m_CurrentWaypointIndex = 0;
+                endWait = 4;
             }
             // Clearing endWait in move2 keeps this from starting a second pause during the stop.
             if (m_CurrentWaypointIndex == 4 && endWait == 4)
@@ -114,7 +115,6 @@ public class PatrolFacialNpc : MonoBehaviour
         {
             agent.SetDestination(wayPoints[4].position);
             isMove = true;
-            endWait = 4;
             Anim.SetTrigger("walk");
 
         }

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Text.RegularExpressions;
 using MyketPlugin;
 using UnityEngine;
 using Xunit;
@@ -27,7 +26,7 @@ public abstract class GameTest : IDisposable
     }
 
     protected string Log => log.ToString();
-    protected int Count(string text) => Regex.Matches(Log, Regex.Escape(text)).Count;
+    protected int Count(string line) => Log.Split('\n').Count(l => l.EndsWith(line));
     protected static void Do(params string[] lines)
     {
         foreach (string line in lines) Commands.Do(line);
