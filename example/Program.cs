@@ -8,7 +8,6 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.AI;
-using UnityEngine.UI;
 
 public static class Scenes
 {
