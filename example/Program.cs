@@ -58,6 +58,7 @@ public static class Scenes
         iq.kafePoint = Point("kafePoint", 20, 10);
         iq.lookP = Point("lookP", 20, 5);
         iq.gooshe = Point("gooshe", 20, -10);
+        iq.GetComponent<NavMeshAgent>().stoppingDistance = 0.5f;
         Character<nader>("NaderSombade", -10, 10);
         Character<FreCharacter>("Ferydun", -5, 10);
         Character<asgar>("AsgarShilang", 5, 10);
@@ -76,8 +77,8 @@ public static class Scenes
 
         ScriptedPatrol walker = Character<ScriptedPatrol>("Walker", -25, 40, true);
         walker.wayPoints = new List<Transform>();
-        float[,] way = { { -20, 40 }, { -10, 40 }, { 0, 40 }, { 10, 40 }, { 20, 40 }, { 20, 50 }, { 0, 50 }, { -20, 50 } };
-        for (int i = 0; i < 8; i++) walker.wayPoints.Add(Point("wayPoint" + i, way[i, 0], way[i, 1]));
+        float[,] way = { { -20, 40 }, { -10, 40 }, { 0, 40 }, { 10, 40 }, { 20, 40 }, { 20, 50 }, { 0, 50 } };
+        for (int i = 0; i < 7; i++) walker.wayPoints.Add(Point("wayPoint" + i, way[i, 0], way[i, 1]));
         Thing("dorAbzar", -15, 40, 0.5f, true).AddComponent<dorAbzar>();
 
         new GameObject("MenuController").AddComponent<MenuController>();

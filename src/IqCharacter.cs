@@ -46,10 +46,10 @@ public class IqCharacter : MonoBehaviour
     {
         if (startMoveToKafe)
         {
-            // This exact float comparison only holds once the agent has stopped at its stopping
-            // distance. The check waits until startMoveToKafe is set, which is 2 s after the path
-            // starts, so remainingDistance has time to be computed.
-            if (agent.remainingDistance == agent.stoppingDistance)
+            // This holds once the agent is within its stopping distance. The check waits until
+            // startMoveToKafe is set, which is 2 s after the path starts, so remainingDistance has
+            // time to be computed.
+            if (agent.remainingDistance <= agent.stoppingDistance)
             {
                 Anim.SetTrigger("sit");
                 // Uses this object's own height, so LookAt turns it only around the vertical axis.

@@ -43,20 +43,20 @@ public class PatrolFacialNpc : MonoBehaviour
 
     void Update()
     {
-        // The index advances inside the stopping distance; the last index wraps to 0, and at least
-        // 5 waypoints are needed.
+        // The index advances inside the stopping distance; past the last waypoint it wraps to 0,
+        // and at least 5 waypoints are needed.
         if (isMove)
         {
             if (agent.remainingDistance <= agent.stoppingDistance)
             {
                 m_CurrentWaypointIndex = m_CurrentWaypointIndex + 1;
             }
-            agent.SetDestination(wayPoints[m_CurrentWaypointIndex].position);
-            if (m_CurrentWaypointIndex == wayPoints.Count - 1)
+            if (m_CurrentWaypointIndex == wayPoints.Count)
             {
                 m_CurrentWaypointIndex = 0;
                 endWait = 4;
             }
+            agent.SetDestination(wayPoints[m_CurrentWaypointIndex].position);
             // Clearing endWait in move2 keeps this from starting a second pause during the stop.
             if (m_CurrentWaypointIndex == 4 && endWait == 4)
             {

@@ -35,11 +35,11 @@ public class ScriptedPatrol : MonoBehaviour
             {
                 m_CurrentWaypointIndex = m_CurrentWaypointIndex + 1;
             }
-            agent.SetDestination(wayPoints[m_CurrentWaypointIndex].position);
-            if (m_CurrentWaypointIndex == wayPoints.Count - 1)
+            if (m_CurrentWaypointIndex == wayPoints.Count)
             {
                 m_CurrentWaypointIndex = 0;
             }
+            agent.SetDestination(wayPoints[m_CurrentWaypointIndex].position);
             // endWait is cleared to 0 in move2, so this starts only one pause per lap.
             if (m_CurrentWaypointIndex == 4 && endWait == 3)
             {

@@ -29,6 +29,8 @@ public class StoryTests : GameTest
         Assert.Equal(4, nagi.m_CurrentWaypointIndex);
         Do("wait 10");
         Assert.True(nagi.isMove);
+        Do("wait 1.5");
+        Assert.Equal(5, nagi.m_CurrentWaypointIndex);
         Do("wait 13");
         Assert.False(nagi.isMove);
     }
