@@ -26,9 +26,9 @@ public class MenuController : MonoBehaviour
     {
         SecondTrackAudio.Play();
         AmbientAudio.Play();
-        // The second value wins; -1 is SleepTimeout.NeverSleep, keeping the screen on.
+        // The second value wins, keeping the screen on.
         Screen.sleepTimeout = 0;
-         Screen.sleepTimeout = -1;
+         Screen.sleepTimeout = SleepTimeout.NeverSleep;
     }
     void Update()
     {
