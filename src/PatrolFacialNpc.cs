@@ -130,7 +130,7 @@ public class PatrolFacialNpc : MonoBehaviour
         if (face == 1)
         {
             x = 0; rend.sharedMaterial = material[x]; yield return new WaitForSeconds(2f);
-            x = 2; rend.sharedMaterial = material[x]; yield return new WaitForSeconds(0.2f); ;
+            x = 2; rend.sharedMaterial = material[x]; yield return new WaitForSeconds(0.2f);
             StartCoroutine("faceCheck");
         }
         if (face == 2)

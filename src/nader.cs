@@ -63,7 +63,7 @@ public class nader : MonoBehaviour
         if (face == 1)
         {
             x = 0; rend.sharedMaterial = material[x]; yield return new WaitForSeconds(1f);
-            x = 2; rend.sharedMaterial = material[x]; yield return new WaitForSeconds(0.15f); ;
+            x = 2; rend.sharedMaterial = material[x]; yield return new WaitForSeconds(0.15f);
             StartCoroutine("faceCheck");
         }
         if (face == 2)

@@ -915,7 +915,7 @@ public class player : MonoBehaviour
     IEnumerator endGamedemo()
     {
         canGame = false;
-        yield return new WaitForSeconds(15f);;
+        yield return new WaitForSeconds(15f);
         StartCoroutine(_menu.tiraj());
     }
 
