@@ -51,111 +51,111 @@ public class difrent : MonoBehaviour
     {
         auBTN.Play();
         yield return new WaitForSeconds(1f);
-        // The upper bound is exclusive, so a is 0 to 26; a 0 matches no clip and plays nothing,
+        // The upper bound is exclusive, so clip is 0 to 26; a 0 matches no clip and plays nothing,
         // which is about a 1 in 27 chance.
-        int a = Random.Range(0, 27);
+        int clip = Random.Range(0, 27);
 
-        if (a == 1)
+        if (clip == 1)
         {
             AmbientClip1.Play();
         }
-        if (a == 2)
+        if (clip == 2)
         {
             AmbientClip2.Play();
         }
-        if (a == 3)
+        if (clip == 3)
         {
             AmbientClip3.Play();
         }
-        if (a == 4)
+        if (clip == 4)
         {
             AmbientClip4.Play();
         }
-        if (a == 5)
+        if (clip == 5)
         {
             AmbientClip5.Play();
         }
-        if (a == 6)
+        if (clip == 6)
         {
             AmbientClip6.Play();
         }
-        if (a == 7)
+        if (clip == 7)
         {
             AmbientClip7.Play();
         }
-        if (a == 8)
+        if (clip == 8)
         {
             AmbientClip8.Play();
         }
-        if (a == 9)
+        if (clip == 9)
         {
             AmbientClip9.Play();
         }
-        if (a == 10)
+        if (clip == 10)
         {
             AmbientClip10.Play();
         }
-        if (a == 11)
+        if (clip == 11)
         {
             AmbientClip11.Play();
         }
-        if (a == 12)
+        if (clip == 12)
         {
             AmbientClip12.Play();
         }
-        if (a == 13)
+        if (clip == 13)
         {
             AmbientClip13.Play();
         }
-        if (a == 14)
+        if (clip == 14)
         {
             AmbientClip14.Play();
         }
-        if (a == 15)
+        if (clip == 15)
         {
             AmbientClip15.Play();
         }
-        if (a == 16)
+        if (clip == 16)
         {
             AmbientClip16.Play();
         }
-        if (a == 17)
+        if (clip == 17)
         {
             AmbientClip17.Play();
         }
-        if (a == 18)
+        if (clip == 18)
         {
             AmbientClip18.Play();
         }
-        if (a == 19)
+        if (clip == 19)
         {
             AmbientClip19.Play();
         }
-        if (a == 20)
+        if (clip == 20)
         {
             AmbientClip20.Play();
         }
-        if (a == 21)
+        if (clip == 21)
         {
             AmbientClip21.Play();
         }
-        if (a == 22)
+        if (clip == 22)
         {
             AmbientClip22.Play();
         }
-        if (a == 23)
+        if (clip == 23)
         {
             AmbientClip23.Play();
         }
-        if (a == 24)
+        if (clip == 24)
         {
             AmbientClip24.Play();
         }
-        if (a == 25)
+        if (clip == 25)
         {
             AmbientClip25.Play();
         }
-        if (a == 26)
+        if (clip == 26)
         {
             AmbientClip26.Play();
         }
