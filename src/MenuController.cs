@@ -15,7 +15,7 @@ public class MenuController : MonoBehaviour
     public GameObject uiKaleAlarm, uiBodyOK;
     public GameObject uiBtnKale, uiBtnPaye, uiBtnDelcave,uiTiraj,uiBtnTiraj;
 
-    bool onceRolad = true;
+    bool onceRoad = true;
     public player _player;
     public AudioSource FirstTrackAudio, SecondTrackAudio, AmbientAudio;
     public Text superText;
@@ -79,13 +79,13 @@ public class MenuController : MonoBehaviour
     public void btnStartGame()
     {
         AmbientAudio.Stop();
-        // The key marks an existing save; onceRolad allows loading it only once per menu instance,
+        // The key marks an existing save; onceRoad allows loading it only once per menu instance,
         // so later starts take the else branch.
-        if (PlayerPrefs.HasKey("heshmattalk") && onceRolad)
+        if (PlayerPrefs.HasKey("heshmattalk") && onceRoad)
         {
             uiMenu.SetActive(false);
             _player._cave.roadGame();
-            onceRolad = false;
+            onceRoad = false;
             print("isRoad");
         }
         else
