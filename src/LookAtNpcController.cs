@@ -88,7 +88,7 @@ public class LookAtNpcController : MonoBehaviour
         lookPkeep = true;
         yield return new WaitForSeconds(1);
         lookPkeep = false;
-        // Waits 30 s, then leaves for point2 unless the player's talk state is 2.
+        // Waits 30 s, then leaves for point2 unless LutiIQ's talk is 2.
         yield return new WaitForSeconds(30);
         if (_player._iq.talk != 2)
         {

@@ -4,8 +4,7 @@ using UnityEngine;
 using UnityEngine.AI;
 
 /// <summary>
-/// Face cycle like the others but with a slower idle blink; the agent and wayPoints are not used in
-/// the code shown.
+/// Face cycle like the others but with a slower idle blink; the agent and wayPoints are not used.
 /// </summary>
 public class heshmat : MonoBehaviour
 {
@@ -56,8 +55,8 @@ public class heshmat : MonoBehaviour
     }
 
     /// <summary>
-    /// The idle phase here is 2 s open and 0.2 s blinking, against 1.5 s and 0.15 s for the other
-    /// characters. The talk phase is the same as theirs.
+    /// The idle phase here is 2 s open and 0.2 s blinking, as for Nagi and LutiBozorg, against 1.5 s
+    /// and 0.15 s for gassab, Ferydun and LutiIQ. The talk phase is the same as theirs.
     /// </summary>
     IEnumerator faceCheck()
     {
